@@ -324,11 +324,11 @@ namespace gioco_casa
                  }
 
                  ken[0].posizione.X = ken[0].posizione.X -1;
-                 for (int i = 1; i < 4; i++)
+                 for (int i = 0; i < 4; i++)
                  {
                      inschermo(ken[i]);
                  }
-                 for (int i = 1; i < 4; i++)
+                 for (int i = 0; i < 4; i++)
                  {
                      inschermo(goku[i]);
                  }
