@@ -201,7 +201,7 @@ namespace gioco_casa
                  }
 
                  t = t + gameTime.ElapsedGameTime.Milliseconds;
-                 if (t > 200 && cambio == true)
+                 if (t > 200 && cambio == true && goku[0].vite > 0 && ken[0].vite > 0)
                  {
                      goku[0].vivo = true;
                      ken[0].vivo = true;

@@ -163,7 +163,10 @@ namespace gioco_casa.Tests
             ken[0].vite = 1;
             ken[0].posizione.X = goku[0].posizione.X + 30;
             p.frame(Keys.S);
+            // kicks and punches go on after the win: Ken stays down, with no life under zero
+            for (int i = 0; i < 20; i++) p.frame(i % 2 == 0 ? Keys.A : Keys.S);
             frames(20);
+            Assert.Equal(0, ken[0].vite);
             Assert.Equal("vittoria", p.visto(525, 400));
             Assert.Equal("vittoria", p.visto(70, 790));
             Assert.Equal("vittoria", p.visto(160, 680));
@@ -181,6 +184,12 @@ namespace gioco_casa.Tests
             Assert.Equal("sconfitta", p.visto(160, 680));
             Assert.Equal("sconfitta", p.visto(80, 100));
             Assert.Equal("sconfitta", p.visto(1008, 100));
+
+            // the fight does not go on after the defeat: no punch of Goku's fells Ken and turns it into a win
+            ken[0].vite = 1;
+            for (int i = 0; i < 16; i++) p.frame(i % 2 == 0 ? Keys.A : Keys.S);
+            Assert.Equal("sconfitta", p.visto(525, 400));
+            Assert.Equal(0, goku[0].vite);
         }
 
         [Fact]
