@@ -25,7 +25,7 @@ namespace gioco_casa
         int t = 0;
         int tc = 0;
 
-        bool menu = false;
+        bool partita = false;
         bool guidag = false;
         bool cambio = true;
 
@@ -159,9 +159,9 @@ namespace gioco_casa
              tastiera = Keyboard.GetState();
              if (tastiera.IsKeyDown(Keys.G)) { guidag = true; }
              if (guidag == true) { sfondo2.vivo = false; guida.vivo = true; }
-             if (tastiera.IsKeyDown(Keys.Enter)) { menu = true;}
+             if (tastiera.IsKeyDown(Keys.Enter)) { partita = true;}
 
-             if (menu == true)
+             if (partita == true)
              {
                  sfondo2.vivo = false;
                  sfondo.vivo = true;
